@@ -54,7 +54,7 @@ static class Program
     static string Screen()
     {
         string shown = "scene " + scene;
-        foreach (GameObject obj in Engine.objects.ToList())
+        foreach (GameObject obj in Engine.objects)
         {
             if (obj.GetComponent<move>() != null)
                 shown += " | player " + obj.transform.position + " lives " + move.lives;
