@@ -90,8 +90,6 @@ public class enemy : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bool j = true;
-
         // Velocity is cleared every frame so physics never pushes the pig; all motion comes from
         // MoveTowards.
         rb.velocity = new Vector3(0f, 0f, 0f);
@@ -108,7 +106,7 @@ public class enemy : MonoBehaviour
         distance = Vector3.Distance(transform.position, player.transform.position);
         // When a stun ends, the next action waits a random 1 or 2 seconds, because the int
         // overload of Random.Range never returns its upper bound.
-        if (paralized == j & timer01 >= delay)
+        if (paralized & timer01 >= delay)
         {
             pig.GetComponent<Renderer>().material = base_mat;
             paralized = false;
@@ -126,7 +124,7 @@ public class enemy : MonoBehaviour
             timer01 = 0f;
         }
         // A one second wind-up passes between locking the target and moving.
-        if (targeted == j & !paralized & timer01 >= 1f)
+        if (targeted & !paralized & timer01 >= 1f)
         {
             gameObject.tag = "pig_attack";
             animator.SetInteger("move", 2);
