@@ -41,7 +41,7 @@ public class enemy : MonoBehaviour
     {
         // A hit only counts while the hero's attack animation runs, so merely touching the sword
         // does nothing.
-        if (coll.gameObject.tag == "sword" && global::move.attacking)
+        if (coll.gameObject.tag == "sword" && move.attacking)
         {
             // While stunned, further sword contacts cost no life, which gives a short grace period
             // after each hit.

@@ -53,9 +53,9 @@ public class move : MonoBehaviour
             {
                 // The highscore is written only when it is matched or beaten, then flushed to disk
                 // before leaving.
-                if (PlayerPrefs.GetInt("Highscore") <= global::score.Score)
+                if (PlayerPrefs.GetInt("Highscore") <= score.Score)
                 {
-                    PlayerPrefs.SetInt("Highscore", global::score.Score);
+                    PlayerPrefs.SetInt("Highscore", score.Score);
                     PlayerPrefs.Save();
                 }
                 SceneManager.LoadScene(0);
