@@ -8,7 +8,7 @@ public class cloneOBJ : MonoBehaviour
     public GameObject part;
     void Start()
     {
-        GameObject clone = GameObject.Instantiate(part, transform.position, transform.rotation);
+        GameObject.Instantiate(part, transform.position, transform.rotation);
     }
 
     void Update()

@@ -62,7 +62,7 @@ public class enemy : MonoBehaviour
             gameObject.tag = "pig";
             if (lives <= 0)
             {
-                GameObject coin1 = GameObject.Instantiate(coin, transform.position, transform.rotation);
+                GameObject.Instantiate(coin, transform.position, transform.rotation);
                 GameObject poof1 = GameObject.Instantiate(poof, transform.position, transform.rotation);
                 poof1.tag = "enable";
                 // The puff copies the pig's scale because poof grows to double its starting size.

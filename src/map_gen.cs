@@ -134,7 +134,7 @@ public class map_gen : MonoBehaviour
             // slightly raised.
             if (roundColor == new Color(0.5f, 0, 0))
             {
-                GameObject route1 = GameObject.Instantiate(route, new Vector3(y * -2f, 0f, x * 2f), transform.rotation);
+                GameObject.Instantiate(route, new Vector3(y * -2f, 0f, x * 2f), transform.rotation);
                 // The player takes the last matching pixel if the image holds more than one start.
                 player.transform.position = new Vector3(y * -2f, 0.139f, x * 2f);
             }
