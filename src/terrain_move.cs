@@ -17,10 +17,10 @@ public class terrain_move : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 hrac = pozice_kamery.transform.position;
+        Vector3 cameraPos = pozice_kamery.transform.position;
         // Only one 4 unit step happens per frame, so a large camera jump needs several frames to
         // catch up.
-        if ((hrac.x - kompenzace_pozice) <= (transform.position.x - offset))
+        if ((cameraPos.x - kompenzace_pozice) <= (transform.position.x - offset))
         {
             transform.position = new Vector3(transform.position.x - 4, transform.position.y, transform.position.z);
         }
